@@ -241,6 +241,37 @@ namespace BMDSwitcherAPI
     }
 
     [ComImport]
+    [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("92AA5433-70FB-423D-9435-646D171C9D82")]
+    public interface IBMDSwitcherKeyDVEParameters
+    {
+        /// <summary>
+        /// Shadow, border and masked flags cross as 32-bit ints, with 0 meaning off.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetShadow([In] int shadowOn);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetBorderEnabled([In] int borderOn);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetMasked([In] int maskEnabled);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetMaskTop([In] double top);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetMaskBottom([In] double bottom);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetMaskLeft([In] double left);
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SetMaskRight([In] double right);
+    }
+
+    [ComImport]
     [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
     [TypeIdentifier]
     [Guid("E437655F-32BB-4652-BA77-4083B435566A")]
@@ -330,6 +361,32 @@ namespace BMDSwitcherAPI
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         void AddCallback([In] [MarshalAs(UnmanagedType.Interface)] IBMDSwitcherMediaPlayerCallback callback);
+    }
+
+    [ComImport]
+    [TypeIdentifier]
+    [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+    [Guid("3A82C121-18FA-469E-AE9A-73255356CA5B")]
+    public interface IBMDSwitcherMediaPlayerCallback
+    {
+        /// <summary>
+        /// Each notification names its change by the method called and carries no value; read
+        /// the new state back from the media player.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void SourceChanged();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void PlayingChanged();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void LoopChanged();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void AtBeginningChanged();
+
+        [MethodImpl(MethodImplOptions.InternalCall)]
+        void ClipFrameChanged();
     }
 
     [ComImport]

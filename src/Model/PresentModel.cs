@@ -6,7 +6,7 @@ using System.Linq;
 using System.Net;
 using BMDSwitcherAPI;
 using static ATEM_presentation.ViewModel.SwitchingViewModel;
-using static ATEM_presentation.ExtensionMethods;
+using static ATEM_presentation.Model.ExtensionMethods;
 
 
 namespace ATEM_presentation.Model
