@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Input;
+
+namespace ATEM_presentation.ViewModel
+{
+    /// <summary>
+    /// Rebuilds the switcher layout with the current settings.
+    /// </summary>
+    public class ChangeCommand : ICommand
+    {
+        private SwitchingViewModel obj;
+
+        public ChangeCommand(SwitchingViewModel _obj)
+        {
+            this.obj = _obj;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return obj.ButtonsEnabled;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
+
+        public async void Execute(object parameter)
+        {
+            await obj.Change();
+        }
+    }
+}

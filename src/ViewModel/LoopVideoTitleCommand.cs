@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Input;
+
+namespace ATEM_presentation.ViewModel
+{
+    /// <summary>
+    /// Plays the selected video title in a loop on the second screen.
+    /// </summary>
+    public class LoopVideoTitleCommand : ICommand
+    {
+        private SwitchingViewModel obj;
+
+        public LoopVideoTitleCommand(SwitchingViewModel _obj)
+        {
+            this.obj = _obj;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return obj.TitleButtonsEnabled;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
+
+        public void Execute(object parameter)
+        {
+            obj.PlayVideoTitle(true);
+        }
+    }
+}

@@ -1,0 +1,34 @@
+using System;
+using System.Windows.Input;
+
+namespace ATEM_presentation.ViewModel
+{
+    /// <summary>
+    /// Plays the selected video title once on the second screen.
+    /// </summary>
+    public class PlayVideoTitleCommand : ICommand
+    {
+        private SwitchingViewModel obj;
+
+        public PlayVideoTitleCommand(SwitchingViewModel _obj)
+        {
+            this.obj = _obj;
+        }
+
+        public bool CanExecute(object parameter)
+        {
+            return obj.TitleButtonsEnabled;
+        }
+
+        public event EventHandler CanExecuteChanged
+        {
+            add { CommandManager.RequerySuggested += value; }
+            remove { CommandManager.RequerySuggested -= value; }
+        }
+
+        public void Execute(object parameter)
+        {
+            obj.PlayVideoTitle();
+        }
+    }
+}
