@@ -27,11 +27,20 @@ namespace BMDSwitcherAPI
                 failReason = _BMDSwitcherConnectToFailure.bmdSwitcherConnectToFailureNoResponse;
                 throw new COMException("No response from " + deviceAddress);
             }
+            switcherDevice = SwitcherAt(deviceAddress);
+        }
+
+        /// <summary>
+        /// The switcher that stands at the address, as every connection to it sees it; tests read
+        /// through it what the program told the switcher.
+        /// </summary>
+        public static SwitcherDevice SwitcherAt(string deviceAddress)
+        {
             lock (s_switchers)
             {
                 if (!s_switchers.TryGetValue(deviceAddress, out SwitcherDevice device))
                     s_switchers.Add(deviceAddress, device = new SwitcherDevice());
-                switcherDevice = device;
+                return device;
             }
         }
     }

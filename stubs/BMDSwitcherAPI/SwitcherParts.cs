@@ -12,8 +12,10 @@ namespace BMDSwitcherAPI
     /// </summary>
     public class SwitcherMixEffectBlock : IBMDSwitcherMixEffectBlock
     {
+        private readonly Dictionary<_BMDSwitcherMixEffectBlockPropertyId, long> m_ints = new Dictionary<_BMDSwitcherMixEffectBlockPropertyId, long>();
+
         public SwitcherUpstreamKey UpstreamKey { get; } = new SwitcherUpstreamKey();
-        public Dictionary<_BMDSwitcherMixEffectBlockPropertyId, long> Ints { get; } = new Dictionary<_BMDSwitcherMixEffectBlockPropertyId, long>();
+        public long ProgramInput => m_ints[_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdProgramInput];
 
         public void CreateIterator(ref Guid iid, out IntPtr ppv)
         {
@@ -22,7 +24,7 @@ namespace BMDSwitcherAPI
             ppv = SwitcherIterator.Create(UpstreamKey);
         }
 
-        public void SetInt(_BMDSwitcherMixEffectBlockPropertyId propertyId, long value) => Ints[propertyId] = value;
+        public void SetInt(_BMDSwitcherMixEffectBlockPropertyId propertyId, long value) => m_ints[propertyId] = value;
     }
 
     /// <summary>
