@@ -977,15 +977,16 @@ namespace ATEM_presentation.Model
             return mp;
         }
 
-        /* First object is List<object> containing one tuple per DSK
-         * TupleObject1 - is the matching media player selected as fill or not
-         * TupleObject2 - is the matching media player key selected as cut or not
-         * TupleObject3 - is the cut source empty (0) or not
-         * TupleObject4 - Fill source
-         * TupleObject5 - InverseKey is enabled or not
-         * TupleObject6 - OnAir or not
-         * TupleObject7 - Luma key or not
-         * The remaining objects are fixed values
+        /* dsk is a List<object> holding one object per DSK
+         * mediaPlayerFill - is the matching media player selected as fill or not
+         * mediaPlayerKeyCut - is the matching media player key selected as cut or not
+         * cutEmpty - is the cut source empty (0) or not
+         * inputFill - Fill source
+         * inverseKey - InverseKey is enabled or not
+         * isOnAir - OnAir or not
+         * lumaKeying - Luma key or not
+         * The remaining values are fixed: titleIndex and logoIndex index dsk, titleKey and logoKey
+         * are the DSK numbers that DskMonitors is keyed by
          */
         public object GetCurrentSetVals()
         {
@@ -1005,10 +1006,10 @@ namespace ATEM_presentation.Model
                 currentDSK.GetPreMultiplied(out var currentPreMultiplied);
                 currentDSK.GetInverse(out var currentInverse);
                 currentDSK.GetInputCut(out var currentKeyFill);
-                tupleList.Add(new Tuple<bool, bool, bool, long, bool, bool, bool>(c_mediaPlayers.GetValue(i-2) == currentFill, c_mediaPlayerKeys.GetValue(i-2) == currentKeyFill, currentKeyFill == 0, currentFill, Convert.ToBoolean(currentInverse), Convert.ToBoolean(currentOnAir), !Convert.ToBoolean(currentPreMultiplied)));
+                tupleList.Add(new { mediaPlayerFill = c_mediaPlayers.GetValue(i-2) == currentFill, mediaPlayerKeyCut = c_mediaPlayerKeys.GetValue(i-2) == currentKeyFill, cutEmpty = currentKeyFill == 0, inputFill = currentFill, inverseKey = Convert.ToBoolean(currentInverse), isOnAir = Convert.ToBoolean(currentOnAir), lumaKeying = !Convert.ToBoolean(currentPreMultiplied) });
             }
 
-            return new Tuple<List<object>, int, uint, int, uint>(tupleList, 0, 1, 1, 2);
+            return new { dsk = tupleList, titleIndex = 0, titleKey = 1u, logoIndex = 1, logoKey = 2u };
         }
 
         /// <summary>

@@ -681,6 +681,11 @@ namespace ATEM_presentation.ViewModel
         /// </summary>
         public void Title()
         {
+            ((App)System.Windows.Application.Current).AtemWorker.PrepareJob(() =>
+            {
+                atem.SwitchTitle(SelectedTitle);
+                return new object();
+            });
         }
 
         /// <summary>

@@ -47,6 +47,32 @@ namespace ATEM_presentation.Tests
         }
 
         [Fact]
+        public void CurrentValues_AreReadUnderTheNamesTheSwitchingPageReads()
+        {
+            var model = Connect("127.0.0.17", out var device);
+            device.DownstreamKeys[0].SetInputFill(PresentModel.c_input6);
+            device.DownstreamKeys[0].SetInverse(1);
+            device.DownstreamKeys[1].SetPreMultiplied(1);
+            device.DownstreamKeys[1].SetOnAir(1);
+
+            // SwitchingViewModel's constructor reads these through dynamic. From here Mono's binder
+            // would load WPF for the ThemeInfo attribute to weigh friend assemblies, so the same
+            // names are read by reflection, and each unboxing checks the type dynamic needs.
+            object currentValues = model.GetCurrentSetVals();
+            object Read(object values, string name) => values.GetType().GetProperty(name).GetValue(values);
+            var dsk = (List<object>)Read(currentValues, "dsk");
+            var title = dsk[(int)Read(currentValues, "titleIndex")];
+            var logo = dsk[(int)Read(currentValues, "logoIndex")];
+            uint titleInput = (uint)Read(currentValues, "titleKey");
+            uint logoInput = (uint)Read(currentValues, "logoKey");
+
+            Assert.Equal((true, true, PresentModel.c_input6), ((bool)Read(title, "lumaKeying"), (bool)Read(title, "inverseKey"), (long)Read(title, "inputFill")));
+            Assert.Equal((true, false), ((bool)Read(logo, "isOnAir"), (bool)Read(logo, "lumaKeying")));
+            Assert.Equal((1u, 2u), (titleInput, logoInput));
+            Assert.NotNull(model.MpMonitors[titleInput]);
+        }
+
+        [Fact]
         public void SwitchingPage_ListsAvailableInputsStillsAndSelectedTitle()
         {
             var model = Connect("127.0.0.5", out var device);
@@ -173,6 +199,21 @@ namespace ATEM_presentation.Tests
         }
 
         [Fact]
+        public void TitleButton_PutsTheSelectedStillOnAirOverFullscreenVideo()
+        {
+            var model = Connect("127.0.0.11", out var device);
+            var dsk = device.DownstreamKeys[0];
+            model.Switch(SwitchingViewModel.Modes.Present, new TimeModel(1));
+
+            model.SwitchTitle(3);
+
+            Assert.Equal(PresentModel.c_input1, device.MixEffectBlock.ProgramInput);
+            Assert.Equal(0, device.MixEffectBlock.UpstreamKey.OnAir);
+            Assert.Equal(3u, device.MediaPlayers[0].SourceIndex);
+            Assert.Equal((1, 0, 1, PresentModel.c_mediaPlayer1), (dsk.OnAir, dsk.Masked, dsk.PreMultiplied, dsk.InputFill));
+        }
+
+        [Fact]
         public void Logo_GoesOnAirOnTheSecondKeyFromStill19()
         {
             var model = Connect("127.0.0.12", out var device);
@@ -191,8 +232,11 @@ namespace ATEM_presentation.Tests
         [Fact]
         public void Settings_AreSavedToCache_AndInversePositionsRebuildsTheSplit()
         {
-            ConfigStore.Get().SetCacheValue("/Settings/Presentation/VideoSource", "7");
-            ConfigStore.Get().SaveCacheValues();
+            // ConfigStore is internal, and Mono can't weigh the program's friend assemblies (it
+            // would load WPF for the ThemeInfo attribute), so it is called by reflection.
+            var store = typeof(PresentModel).Assembly.GetType("ATEM_presentation.Model.ConfigStore").GetMethod("Get").Invoke(null, null);
+            store.GetType().GetMethod("SetCacheValue").Invoke(store, new object[] { "/Settings/Presentation/VideoSource", "7" });
+            store.GetType().GetMethod("SaveCacheValues").Invoke(store, null);
             Assert.Contains("<VideoSource>7</VideoSource>", File.ReadAllText("cache.dat"));
 
             var model = Connect("127.0.0.13", out var device);
