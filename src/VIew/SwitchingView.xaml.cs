@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using ATEM_presentation.ViewModel;
 
 namespace ATEM_presentation.VIew
 {
@@ -15,5 +16,9 @@ namespace ATEM_presentation.VIew
         {
             InitializeComponent();
         }
+
+        private void VideoTitles_Drop(object sender, DragEventArgs e) => ((SwitchingViewModel)DataContext).m_VideoSourcesDropCommand.Execute(e);
+
+        private void VideoTitles_SelectionChanged(object sender, SelectionChangedEventArgs e) => ((SwitchingViewModel)DataContext).m_VideoSourcesSelected.Execute(e);
     }
 }
