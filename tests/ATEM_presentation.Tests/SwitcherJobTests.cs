@@ -15,7 +15,7 @@ namespace ATEM_presentation.Tests
     /// The jobs' model part, through PresentModel connected to the stand-in switcher as
     /// HomeViewModel connects it. Each test has its own loopback address, so its own switcher,
     /// and reads back what the switcher was told. The SDK's embedded interop types can't cross
-    /// into this assembly, so members that name them are reached through dynamic.
+    /// into this assembly, so members that name them are reached through dynamic or reflection.
     /// </summary>
     public class SwitcherJobTests
     {
