@@ -571,6 +571,7 @@ namespace ATEM_presentation.ViewModel
             // model is already assigned by now.
             this.SelectedPresentationSource = Convert.ToInt32(ConfigStore.Get().GetCacheValue("/Settings/Presentation/PresentationSource"));
             this.SelectedVideoSource =Convert.ToInt32(ConfigStore.Get().GetCacheValue("/Settings/Presentation/VideoSource"));
+            this.atem.ExternalTitleSource = _VideoTitleSource;
            
 
 
