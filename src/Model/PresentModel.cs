@@ -243,6 +243,7 @@ namespace ATEM_presentation.Model
             Guid inputIteratorIID = typeof(IBMDSwitcherInputIterator).GUID;
             switcher.CreateIterator(ref inputIteratorIID, out iteratorPtr);
             inputIterator = (IBMDSwitcherInputIterator)Marshal.GetObjectForIUnknown(iteratorPtr);
+            Marshal.Release(iteratorPtr);
 
             if (inputIterator != null)
             {
@@ -302,6 +303,7 @@ namespace ATEM_presentation.Model
             Guid iid = typeof(IBMDSwitcherMixEffectBlockIterator).GUID;
             switcher.CreateIterator(ref iid, out iteratorPtr);
             iterator = (IBMDSwitcherMixEffectBlockIterator)Marshal.GetObjectForIUnknown(iteratorPtr);
+            Marshal.Release(iteratorPtr);
 
             if (iterator == null)
                 return "Unexpected: ME iterator null";
@@ -421,6 +423,7 @@ namespace ATEM_presentation.Model
         public void Switch(ViewModel.SwitchingViewModel.Modes mode, TimeModel time)
         {
             isTitleOnAir = false;
+            isVideoTitleOnAir = false;
             lastSwitch = mode;
 
             MonitorEventsDisabler.DisableEvent("DskOnAirChanged", c_dskNumberTitle);
@@ -531,6 +534,7 @@ namespace ATEM_presentation.Model
             dsk.SetPreMultiplied(Convert.ToInt32(true));
             dsk.SetInputFill(c_mediaPlayer1);
             dsk.SetOnAir(Convert.ToInt32(true));
+            isTitleOnAir = true;
             
             currentMode = Modes.None;
             lastSwitch = ViewModel.SwitchingViewModel.Modes.VideoFS;
@@ -944,6 +948,7 @@ namespace ATEM_presentation.Model
 
             mixEffectBlock1.CreateIterator(ref keyIteratorIID, out iteratorPtr);
             keyIterator = (IBMDSwitcherKeyIterator)Marshal.GetObjectForIUnknown(iteratorPtr);
+            Marshal.Release(iteratorPtr);
 
 
             if (keyIterator != null)

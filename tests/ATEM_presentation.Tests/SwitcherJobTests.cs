@@ -265,6 +265,13 @@ namespace ATEM_presentation.Tests
 
             model.SetExternalTitleLive(false);
             Assert.Equal(0, dsk.OnAir);
+
+            // A switch takes the external title off the books, so its source no longer fills the
+            // split layout's video window.
+            model.SetExternalTitleLive(true);
+            model.Switch(SwitchingViewModel.Modes.Present, new TimeModel(1));
+            model.ExternalTitleSource = PresentModel.c_input8;
+            Assert.Equal(PresentModel.c_input1, dsk.InputFill);
         }
 
         [Fact]
