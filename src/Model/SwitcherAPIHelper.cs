@@ -29,6 +29,8 @@ namespace ATEM_presentation.Model
             methodInfo.Invoke(baseClass, parms);
 
             output = (B)Marshal.GetObjectForIUnknown((IntPtr)parms[1]);
+            // The wrapper holds its own reference, so the one CreateIterator handed out is released.
+            Marshal.Release((IntPtr)parms[1]);
 
             return true;
         }
