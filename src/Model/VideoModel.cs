@@ -111,8 +111,13 @@ namespace ATEM_presentation.Model
         
         private void OnVideoModelChange()
         {   
-            // A new player per source change. The old player's MediaOpened handler stays attached,
-            // so an earlier load can still finish and overwrite the thumbnail.
+            // A new player per source change. A load still open from an earlier source is closed
+            // and unhooked, so it can't overwrite the thumbnail.
+            if (m_mediaPlayer != null)
+            {
+                m_mediaPlayer.MediaOpened -= OnMediaOpened;
+                m_mediaPlayer.Close();
+            }
             m_mediaPlayer = new MediaPlayer();
             m_mediaPlayer.MediaOpened += OnMediaOpened;
             // Scrubbing lets the seek below render a still frame without playing. Muting keeps the
@@ -150,7 +155,9 @@ namespace ATEM_presentation.Model
             rtb.Render(drawingVisual);
             Thumbnail = rtb;
             // ПРием инфы о длительности видеофайла
-            Length = m_mediaPlayer.NaturalDuration;
+            Length = player.NaturalDuration;
+            player.MediaOpened -= OnMediaOpened;
+            player.Close();
             m_mediaPlayer = null;
             SLenght = Length.HasTimeSpan ? Length.TimeSpan.ToString("hh\\:mm\\:ss") : "00:00:00";
         }
