@@ -50,18 +50,21 @@ namespace ATEM_presentation.VIew
 
         private void button_Click(object sender, RoutedEventArgs e)
         {
+            // A player opened before is closed first, so its window isn't left without a reference.
+            mpvm?.Close();
             mpvm = new ViewModel.MediaPlayerViewModel();
             mpvm.Open();
         }
 
         private void button1_Click(object sender, RoutedEventArgs e)
         {
-            // Throws if no player was created first.
-            mpvm.Close();
+            // Does nothing if no player was created first.
+            mpvm?.Close();
         }
 
         private void button2_Click(object sender, RoutedEventArgs e)
         {
+            mpvm?.Close();
             mpvm = new ViewModel.MediaPlayerViewModel();
             mpvm.Open(new Uri(@"C:\Users\Ixmelix\Videos\RenderDoc\RenderDoc 05.17.2017 - 11.11.57.01.mp4")).Play(Handler);
         }

@@ -100,8 +100,8 @@ namespace ATEM_presentation.ViewModel
         {
             m_window = new MediaPlayer();
             m_window.Owner = Application.Current.MainWindow;
-            // First throws when only one monitor is attached.
-            Monitor monitor = Monitor.AllMonitors.Select(m => m).Where(m => !m.IsPrimary).First();
+            // With only one monitor attached, the video plays on the primary one.
+            Monitor monitor = Monitor.AllMonitors.Select(m => m).Where(m => !m.IsPrimary).FirstOrDefault() ?? Monitor.AllMonitors.First();
             m_window.Show(monitor.WorkingArea);
             m_window.mePlayer.MediaEnded += (s, a) => OnVideoEnded();
         }
