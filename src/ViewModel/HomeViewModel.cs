@@ -40,16 +40,17 @@ namespace ATEM_presentation.ViewModel
 
                 if (value != "")
                 {
+                    // A new source is made per message, after the old one is cancelled.
+                    m_cancellationTokenSource = new System.Threading.CancellationTokenSource();
+                    m_cancellationToken = m_cancellationTokenSource.Token;
+                    var token = m_cancellationToken;
                     m_erroMsgTask = Task.Factory.StartNew(() =>
                     {
-                        // A new source is made per message, after the old one is cancelled.
-                        m_cancellationTokenSource = new System.Threading.CancellationTokenSource();
-                        m_cancellationToken = m_cancellationTokenSource.Token;
                         try
                         {
                             // Clears the message after 5 seconds unless cancelled first.
-                            Task.Delay(5000, m_cancellationToken).Wait(m_cancellationToken);
-                        }catch(OperationCanceledException) { }
+                            Task.Delay(5000, token).Wait(token);
+                        }catch(OperationCanceledException) { return; }
                         _mErroMsg = "";
                         this.OnPropertyChanged("ErroMsg");
                     });

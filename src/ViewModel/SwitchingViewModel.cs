@@ -532,13 +532,13 @@ namespace ATEM_presentation.ViewModel
                         var videoControl = e.AddedItems[0] as VideoModelControl;
                         if (videoControl != null)
                         {
-                            // The new item is marked before the previous one is cleared, so
-                            // reselecting the same item leaves it cleared.
-                            videoControl.IsSelected = true;
+                            // The previous item is cleared before the new one is marked, so
+                            // reselecting the same item leaves it selected.
                             if (selectedVideoController != null)
                             {
                                 selectedVideoController.IsSelected = false;
                             }
+                            videoControl.IsSelected = true;
                             this.SelectedVideoTitle = videoControl.Video;
                             selectedVideoController = videoControl;
                         }
