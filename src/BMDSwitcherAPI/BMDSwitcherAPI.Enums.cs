@@ -246,4 +246,45 @@ namespace BMDSwitcherAPI
         bmdSwitcherVideoMode4KHDp50 = 877147440,
         bmdSwitcherVideoMode4KHDp5994 = 877147449,
     }
+
+    /// <summary>
+    /// Embedded interop type, tied by scope and name to the enum in the type library. Each value
+    /// must equal the native one exactly, so never renumber these.
+    /// </summary>
+    [TypeIdentifier("8a92b919-156c-4d61-94ef-03f9be4004b0", "BMDSwitcherAPI._BMDSwitcherConnectToFailure")]
+    public enum _BMDSwitcherConnectToFailure
+    {
+        bmdSwitcherConnectToFailureNoResponse = 1667657330,
+        bmdSwitcherConnectToFailureIncompatibleFirmware = 1667656038,
+        bmdSwitcherConnectToFailureCorruptData = 1667654500,
+        bmdSwitcherConnectToFailureStateSync = 1667658611,
+        bmdSwitcherConnectToFailureStateSyncTimedOut = 1667658612,
+    }
+
+    /// <summary>
+    /// These values are compared with the eventType received by
+    /// IBMDSwitcherDownstreamKeyCallback.Notify. They come from the native library and must stay
+    /// exactly as they are.
+    /// </summary>
+    [TypeIdentifier("8a92b919-156c-4d61-94ef-03f9be4004b0", "BMDSwitcherAPI._BMDSwitcherDownstreamKeyEventType")]
+    public enum _BMDSwitcherDownstreamKeyEventType
+    {
+        bmdSwitcherDownstreamKeyEventTypeInputCutChanged = 1768973123,
+        bmdSwitcherDownstreamKeyEventTypeInputFillChanged = 1768973891,
+        bmdSwitcherDownstreamKeyEventTypeTieChanged = 1953064259,
+        bmdSwitcherDownstreamKeyEventTypeRateChanged = 1920230723,
+        bmdSwitcherDownstreamKeyEventTypeOnAirChanged = 1869504835,
+        bmdSwitcherDownstreamKeyEventTypeIsTransitioningChanged = 1769239363,
+        bmdSwitcherDownstreamKeyEventTypeIsAutoTransitioningChanged = 1767994435,
+        bmdSwitcherDownstreamKeyEventTypeFramesRemainingChanged = 1718775107,
+        bmdSwitcherDownstreamKeyEventTypePreMultipliedChanged = 1886219331,
+        bmdSwitcherDownstreamKeyEventTypeClipChanged = 1668051011,
+        bmdSwitcherDownstreamKeyEventTypeGainChanged = 1735288131,
+        bmdSwitcherDownstreamKeyEventTypeInverseChanged = 1768846915,
+        bmdSwitcherDownstreamKeyEventTypeMaskedChanged = 1836280643,
+        bmdSwitcherDownstreamKeyEventTypeMaskTopChanged = 1835758659,
+        bmdSwitcherDownstreamKeyEventTypeMaskBottomChanged = 1835754051,
+        bmdSwitcherDownstreamKeyEventTypeMaskLeftChanged = 1835756611,
+        bmdSwitcherDownstreamKeyEventTypeMaskRightChanged = 1835758147,
+    }
 }
