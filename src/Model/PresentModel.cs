@@ -251,7 +251,7 @@ namespace ATEM_presentation.Model
                 while (input != null)
                 {
                     input.GetInputAvailability(out _BMDSwitcherInputAvailability availableness);
-                    if ((int)availableness == 0x4D || (int)availableness == c_input13) // 0x0D Signal Present || 0x4D Can Be Checked + Signal Present
+                    if ((int)availableness == 0x4D || (int)availableness == 0x0D) // 0x0D Signal Present || 0x4D Can Be Checked + Signal Present
                         availableInput.Add(input);
 
                     inputIterator.Next(out input);
@@ -426,10 +426,10 @@ namespace ATEM_presentation.Model
             isVideoTitleOnAir = false;
             lastSwitch = mode;
 
-            MonitorEventsDisabler.DisableEvent("DskOnAirChanged", c_dskNumberTitle);
-            MonitorEventsDisabler.DisableEvent("DskPreMultipliedChanged", c_dskNumberTitle);
-            MonitorEventsDisabler.DisableEvent("DskInputFillChanged", c_dskNumberTitle);
-            MonitorEventsDisabler.DisableEvent("DskInverseChanged", c_dskNumberTitle);
+            MonitorEventsDisabler.DisableEvent("DskOnAirChanged");
+            MonitorEventsDisabler.DisableEvent("DskPreMultipliedChanged");
+            MonitorEventsDisabler.DisableEvent("DskInputFillChanged");
+            MonitorEventsDisabler.DisableEvent("DskInverseChanged");
 
             switch (mode)
             {
@@ -498,14 +498,14 @@ namespace ATEM_presentation.Model
 
             // Only the events this method changes are muted, so on air alone when going off and
             // the full set when going on.
-            MonitorEventsDisabler.DisableEvent("DskOnAirChanged", c_dskNumberTitle);
+            MonitorEventsDisabler.DisableEvent("DskOnAirChanged");
 
             if (!live)
                 dsk.SetOnAir(Convert.ToInt32(false));
             else
             {
-                MonitorEventsDisabler.DisableEvent("DskPreMultipliedChanged", c_dskNumberTitle);
-                MonitorEventsDisabler.DisableEvent("DskInputFillChanged", c_dskNumberTitle);
+                MonitorEventsDisabler.DisableEvent("DskPreMultipliedChanged");
+                MonitorEventsDisabler.DisableEvent("DskInputFillChanged");
 
                 dsk.SetMasked(Convert.ToInt32(false));
                 dsk.SetPreMultiplied(Convert.ToInt32(true));
@@ -692,7 +692,7 @@ namespace ATEM_presentation.Model
             InitPresentation();
             // The background still load is muted so the title source listener doesn't take it for
             // a user pick.
-            MonitorEventsDisabler.DisableEvent("MpSourceChanged", c_mpNumberTitle);
+            MonitorEventsDisabler.DisableEvent("MpSourceChanged");
             mp.SetSource(_BMDSwitcherMediaPlayerSourceType.bmdSwitcherMediaPlayerSourceTypeStill, c_backgroundSource);
 
             mixEffectBlock1.SetInt(_BMDSwitcherMixEffectBlockPropertyId.bmdSwitcherMixEffectBlockPropertyIdProgramInput, c_mediaPlayer1);
@@ -702,10 +702,8 @@ namespace ATEM_presentation.Model
 
         void InitVideoKey()
         {
-            var fill = VideoSource;
-
             var dsk = GetDSK();
-            dsk.SetInputFill(fill);
+            dsk.SetInputFill(VideoSource);
 
             dsk.SetPreMultiplied(Convert.ToInt32(false));
             dsk.SetInverse(Convert.ToInt32(false));
@@ -999,7 +997,7 @@ namespace ATEM_presentation.Model
                 throw new InvalidOperationException("Cannot use this operation before switcher is connected.");
 
             IBMDSwitcherDownstreamKey currentDSK;
-            var tupleList = new List<object>();
+            var dskValues = new List<object>();
 
             int i = 1;
             // Stops at the first number with no DSK. i is already advanced, so i-2 is this DSK's
@@ -1010,11 +1008,11 @@ namespace ATEM_presentation.Model
                 currentDSK.GetOnAir(out var currentOnAir);
                 currentDSK.GetPreMultiplied(out var currentPreMultiplied);
                 currentDSK.GetInverse(out var currentInverse);
-                currentDSK.GetInputCut(out var currentKeyFill);
-                tupleList.Add(new { mediaPlayerFill = c_mediaPlayers.GetValue(i-2) == currentFill, mediaPlayerKeyCut = c_mediaPlayerKeys.GetValue(i-2) == currentKeyFill, cutEmpty = currentKeyFill == 0, inputFill = currentFill, inverseKey = Convert.ToBoolean(currentInverse), isOnAir = Convert.ToBoolean(currentOnAir), lumaKeying = !Convert.ToBoolean(currentPreMultiplied) });
+                currentDSK.GetInputCut(out var currentCut);
+                dskValues.Add(new { mediaPlayerFill = c_mediaPlayers.GetValue(i-2) == currentFill, mediaPlayerKeyCut = c_mediaPlayerKeys.GetValue(i-2) == currentCut, cutEmpty = currentCut == 0, inputFill = currentFill, inverseKey = Convert.ToBoolean(currentInverse), isOnAir = Convert.ToBoolean(currentOnAir), lumaKeying = !Convert.ToBoolean(currentPreMultiplied) });
             }
 
-            return new { dsk = tupleList, titleIndex = 0, titleKey = 1u, logoIndex = 1, logoKey = 2u };
+            return new { dsk = dskValues, titleIndex = 0, titleKey = 1u, logoIndex = 1, logoKey = 2u };
         }
 
         /// <summary>
