@@ -482,16 +482,16 @@ namespace ATEM_presentation.ViewModel
         {
             this.atem = atem;
 
-            int titleKey = currentValues.titleIndex;
-            int logoKey = currentValues.logoIndex;
+            int titleIndex = currentValues.titleIndex;
+            int logoIndex = currentValues.logoIndex;
 
             // The title always starts off the air here, whatever the switcher reports; the other
             // key states are copied from the current values.
             _TitleOnAir = false; // Start with title off
-            _TitleLumaKey = currentValues.dsk[titleKey].lumaKeying;
-            _TitleInvertKey = currentValues.dsk[titleKey].inverseKey;
-            _TitleExternalSource = atem.IsTitleExternalSource(currentValues.dsk[titleKey].inputFill);
-            _LogoOnAir = currentValues.dsk[logoKey].isOnAir;      
+            _TitleLumaKey = currentValues.dsk[titleIndex].lumaKeying;
+            _TitleInvertKey = currentValues.dsk[titleIndex].inverseKey;
+            _TitleExternalSource = atem.IsTitleExternalSource(currentValues.dsk[titleIndex].inputFill);
+            _LogoOnAir = currentValues.dsk[logoIndex].isOnAir;      
 
             view = new SwitchingView();
             view.DataContext = this;
@@ -575,8 +575,8 @@ namespace ATEM_presentation.ViewModel
            
 
 
-            uint titleInput = currentValues.titleKey;
-            uint logoInput = currentValues.logoKey;
+            uint titleKey = currentValues.titleKey;
+            uint logoKey = currentValues.logoKey;
             // Enum.Parse throws if the cached ratio text is not a member name of
             // PresentationRatio.
             this.m_SelectedRatio = (PresentModel.PresentationRatio)Enum.Parse(typeof(PresentModel.PresentationRatio), ConfigStore.Get().GetCacheValue("/Settings/Presentation/PresentationRatio"));
@@ -585,14 +585,14 @@ namespace ATEM_presentation.ViewModel
             this.atem.SwitchingProgress += new PresentModel.SwitchingProgressEventHandler(OnSwitchingProgress);
             // Title and logo handlers are keyed by their switcher key indices, so both indices
             // must exist in the monitor collections.
-            this.atem.DskMonitors[titleInput].OnAirChanged += new AtemMonitors.SwitcherEventHandler(OnTitleAirChanged);
-            this.atem.DskMonitors[titleInput].PreMultipliedChanged += new AtemMonitors.SwitcherEventHandler(OnPremultipliedChanged);
-            this.atem.DskMonitors[titleInput].InverseChanged += new AtemMonitors.SwitcherEventHandler(OnInverseKeyChanged);
-            this.atem.DskMonitors[titleInput].InputFillChanged += new AtemMonitors.SwitcherEventHandler(OnDskSourceChanged);
+            this.atem.DskMonitors[titleKey].OnAirChanged += new AtemMonitors.SwitcherEventHandler(OnTitleAirChanged);
+            this.atem.DskMonitors[titleKey].PreMultipliedChanged += new AtemMonitors.SwitcherEventHandler(OnPremultipliedChanged);
+            this.atem.DskMonitors[titleKey].InverseChanged += new AtemMonitors.SwitcherEventHandler(OnInverseKeyChanged);
+            this.atem.DskMonitors[titleKey].InputFillChanged += new AtemMonitors.SwitcherEventHandler(OnDskSourceChanged);
             // The media player monitor is picked with the title key index, so a media player must
             // exist at that same index.
-            this.atem.MpMonitors[titleInput].SourceChanged += new AtemMonitors.SwitcherEventHandler(OnMediaPlayerSourceChanged);
-            this.atem.DskMonitors[logoInput].OnAirChanged += new AtemMonitors.SwitcherEventHandler(OnLogoAirChanged);
+            this.atem.MpMonitors[titleKey].SourceChanged += new AtemMonitors.SwitcherEventHandler(OnMediaPlayerSourceChanged);
+            this.atem.DskMonitors[logoKey].OnAirChanged += new AtemMonitors.SwitcherEventHandler(OnLogoAirChanged);
         }
         #endregion
 
@@ -613,8 +613,8 @@ namespace ATEM_presentation.ViewModel
                 return new { sources = sources, stills = atem.GetStills(), selectedTitle = atem.GetSelectedTitle() };
             });
 
-            var newTitles = loaded.GetType().GetProperty("sources").GetValue(loaded, null) as List<Input>;
-            newTitles.ForEach(s => this.Sources.Add(s));
+            var newSources = loaded.GetType().GetProperty("sources").GetValue(loaded, null) as List<Input>;
+            newSources.ForEach(s => this.Sources.Add(s));
 
             var newStills = loaded.GetType().GetProperty("stills").GetValue(loaded, null) as List<Still>;
             newStills.ForEach(s => this.TitleSources.Add(s));

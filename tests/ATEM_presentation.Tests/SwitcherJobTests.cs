@@ -63,13 +63,13 @@ namespace ATEM_presentation.Tests
             var dsk = (List<object>)Read(currentValues, "dsk");
             var title = dsk[(int)Read(currentValues, "titleIndex")];
             var logo = dsk[(int)Read(currentValues, "logoIndex")];
-            uint titleInput = (uint)Read(currentValues, "titleKey");
-            uint logoInput = (uint)Read(currentValues, "logoKey");
+            uint titleKey = (uint)Read(currentValues, "titleKey");
+            uint logoKey = (uint)Read(currentValues, "logoKey");
 
             Assert.Equal((true, true, PresentModel.c_input6), ((bool)Read(title, "lumaKeying"), (bool)Read(title, "inverseKey"), (long)Read(title, "inputFill")));
             Assert.Equal((true, false), ((bool)Read(logo, "isOnAir"), (bool)Read(logo, "lumaKeying")));
-            Assert.Equal((1u, 2u), (titleInput, logoInput));
-            Assert.NotNull(model.MpMonitors[titleInput]);
+            Assert.Equal((1u, 2u), (titleKey, logoKey));
+            Assert.NotNull(model.MpMonitors[titleKey]);
         }
 
         [Fact]
