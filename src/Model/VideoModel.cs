@@ -19,7 +19,6 @@ namespace ATEM_presentation.Model
 
         private Uri _Source;
 
-        // VIDEOSOURCE
         public Uri Source
         {
             get { return _Source; }
@@ -40,9 +39,8 @@ namespace ATEM_presentation.Model
             }
         }
 
-        public System.Boolean IsEnabled { get; set; } = true;
+        public bool IsEnabled { get; set; } = true;
 
-        // VIDEOSOURCE
         private RenderTargetBitmap _Thumbnail;
         public RenderTargetBitmap Thumbnail
         {
@@ -54,7 +52,6 @@ namespace ATEM_presentation.Model
             }
         }
 
-        // VIDEOSOURCE
         private Duration _Length = TimeSpan.Zero;
         public Duration Length
         {
@@ -65,7 +62,6 @@ namespace ATEM_presentation.Model
                 OnPropertyChanged("Length");
             }
         }
-        // VIDEOSOURCE
         private string _Slenght = "00:00:00";
         /// <summary>
         /// Duration formatted as hh:mm:ss. Only the thumbnail step sets it, and it stays "00:00:00"
@@ -80,9 +76,7 @@ namespace ATEM_presentation.Model
                 OnPropertyChanged("SLenght");
             }
         }
-        // VIDEOSOURCE
-        public System.String ShortName { get; private set; } = "";
-        // VIDEOSOURCE
+        public string ShortName { get; private set; } = "";
         private string _FullName;
         public string FullName
         {
@@ -132,8 +126,7 @@ namespace ATEM_presentation.Model
 
         private void OnMediaOpened(object s, EventArgs a)
         {
-            MediaPlayer player = s as MediaPlayer;
-            GenerateThumbnail(player);
+            GenerateThumbnail(s as MediaPlayer);
         }
         
         private void GenerateThumbnail(MediaPlayer player)

@@ -101,7 +101,7 @@ namespace ATEM_presentation.ViewModel
             m_window = new MediaPlayer();
             m_window.Owner = Application.Current.MainWindow;
             // With only one monitor attached, the video plays on the primary one.
-            Monitor monitor = Monitor.AllMonitors.Select(m => m).Where(m => !m.IsPrimary).FirstOrDefault() ?? Monitor.AllMonitors.First();
+            Monitor monitor = Monitor.AllMonitors.Where(m => !m.IsPrimary).FirstOrDefault() ?? Monitor.AllMonitors.First();
             m_window.Show(monitor.WorkingArea);
             m_window.mePlayer.MediaEnded += (s, a) => OnVideoEnded();
         }
