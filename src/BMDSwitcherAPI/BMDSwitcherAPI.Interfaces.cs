@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace BMDSwitcherAPI
 {
     /// <summary>
-    /// The Guid is the native interface id, and SwitcherAPIHelper passes typeof(B).GUID as the iid.
+    /// The Guid is the native interface id, and SwitcherAPIHelper passes the iterator's GUID as the iid.
     /// The interface derives only from IUnknown, so each method takes a vtable slot in declaration
     /// order. Reordering, inserting or removing a method makes calls land on a different native
     /// function.

@@ -6,17 +6,17 @@ namespace ATEM_presentation.Model
     class SwitcherAPIHelper
     {
         /// <summary>
-        /// Looks up CreateIterator(ref Guid, out IntPtr) on A by reflection and wraps the returned
-        /// pointer as B. Returns false when A has no such method.
+        /// Looks up CreateIterator(ref Guid, out IntPtr) on TOwner by reflection and wraps the
+        /// returned pointer as TIterator. Returns false when TOwner has no such method.
         /// </summary>
-        public static Boolean CreateIterator<A, B>(A baseClass, out B output)
+        public static Boolean CreateIterator<TOwner, TIterator>(TOwner owner, out TIterator iterator)
         {
-            Guid iid = typeof(B).GUID;
+            Guid iid = typeof(TIterator).GUID;
 
-            var methodInfo = typeof(A).GetMethod("CreateIterator", new Type[] { typeof(Guid).MakeByRefType(), typeof(IntPtr).MakeByRefType() });
+            var methodInfo = typeof(TOwner).GetMethod("CreateIterator", new Type[] { typeof(Guid).MakeByRefType(), typeof(IntPtr).MakeByRefType() });
             if(methodInfo == null)
             {
-                output = default(B);
+                iterator = default(TIterator);
                 return false;
             }
 
@@ -26,9 +26,9 @@ namespace ATEM_presentation.Model
 
             // Reflection writes the out pointer back into parms[1], which is why the arguments go
             // through an array.
-            methodInfo.Invoke(baseClass, parms);
+            methodInfo.Invoke(owner, parms);
 
-            output = (B)Marshal.GetObjectForIUnknown((IntPtr)parms[1]);
+            iterator = (TIterator)Marshal.GetObjectForIUnknown((IntPtr)parms[1]);
             // The wrapper holds its own reference, so the one CreateIterator handed out is released.
             Marshal.Release((IntPtr)parms[1]);
 
