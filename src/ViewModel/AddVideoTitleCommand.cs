@@ -9,16 +9,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class AddVideoTitleCommand : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public AddVideoTitleCommand(SwitchingViewModel _obj)
+        public AddVideoTitleCommand(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
         
         public bool CanExecute(object parameter)
         {
-            return obj.ButtonsEnabled;
+            return viewModel.ButtonsEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -42,7 +42,7 @@ namespace ATEM_presentation.ViewModel
             // ShowDialog returns a nullable bool, so cancel and close (false or null) both skip
             // loading.
             if (openFileDialog.ShowDialog() == true)
-                obj.LoadVideoTitles(openFileDialog.FileNames);
+                viewModel.LoadVideoTitles(openFileDialog.FileNames);
         }
     }
 }

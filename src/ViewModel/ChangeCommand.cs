@@ -8,16 +8,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class ChangeCommand : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public ChangeCommand(SwitchingViewModel _obj)
+        public ChangeCommand(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.ButtonsEnabled;
+            return viewModel.ButtonsEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -28,7 +28,7 @@ namespace ATEM_presentation.ViewModel
 
         public async void Execute(object parameter)
         {
-            await obj.Change();
+            await viewModel.Change();
         }
     }
 }

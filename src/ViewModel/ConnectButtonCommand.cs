@@ -8,16 +8,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class ConnectButtonCommand : ICommand
     {
-        private HomeViewModel obj;
+        private HomeViewModel viewModel;
 
-        public ConnectButtonCommand(HomeViewModel _obj)
+        public ConnectButtonCommand(HomeViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.ConnectButtonEnabled;
+            return viewModel.ConnectButtonEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -28,7 +28,7 @@ namespace ATEM_presentation.ViewModel
 
         public void Execute(object parameter)
         {
-            obj.Connect((string)parameter);
+            viewModel.Connect((string)parameter);
         }
     }
 }

@@ -8,16 +8,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class PlayVideoTitleCommand : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public PlayVideoTitleCommand(SwitchingViewModel _obj)
+        public PlayVideoTitleCommand(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.TitleButtonsEnabled;
+            return viewModel.TitleButtonsEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -28,7 +28,7 @@ namespace ATEM_presentation.ViewModel
 
         public void Execute(object parameter)
         {
-            obj.PlayVideoTitle();
+            viewModel.PlayVideoTitle();
         }
     }
 }

@@ -9,16 +9,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class PressFS : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public PressFS(SwitchingViewModel _obj)
+        public PressFS(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.ButtonsEnabled;
+            return viewModel.ButtonsEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -32,7 +32,7 @@ namespace ATEM_presentation.ViewModel
             // A cast failure throws if the parameter is not a string; a null or non-numeric string
             // gives time 0.
             int.TryParse((string)parameter, out int t);
-            await obj.Switch(SwitchingViewModel.Modes.PresentFS, new TimeModel(t));
+            await viewModel.Switch(SwitchingViewModel.Modes.PresentFS, new TimeModel(t));
         }
 
     }

@@ -10,16 +10,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class PressMode : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public PressMode(SwitchingViewModel _obj)
+        public PressMode(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.ButtonsEnabled;
+            return viewModel.ButtonsEnabled;
         }
         
         public event EventHandler CanExecuteChanged
@@ -33,7 +33,7 @@ namespace ATEM_presentation.ViewModel
             // A missing or non-numeric parameter leaves t at 0, so the switch still runs with a
             // zero time instead of failing.
             int.TryParse((string)parameter, out int t);
-            await obj.Switch(SwitchingViewModel.Modes.Present, new TimeModel(t));
+            await viewModel.Switch(SwitchingViewModel.Modes.Present, new TimeModel(t));
         }
     }
 }

@@ -8,16 +8,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class RemoveAllCommand : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public RemoveAllCommand(SwitchingViewModel _obj)
+        public RemoveAllCommand(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.ButtonsEnabled;
+            return viewModel.ButtonsEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -28,7 +28,7 @@ namespace ATEM_presentation.ViewModel
 
         public void Execute(object parameter)
         {
-            obj.VideoTitles.Clear();
+            viewModel.VideoTitles.Clear();
         }
     }
 }

@@ -9,16 +9,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class RemoveCommand : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public RemoveCommand(SwitchingViewModel _obj)
+        public RemoveCommand(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.ButtonsEnabled;
+            return viewModel.ButtonsEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -31,9 +31,9 @@ namespace ATEM_presentation.ViewModel
         {
             // The whole collection is replaced rather than edited in place, so bindings see a new
             // VideoTitles instance; with nothing selected the contents stay the same.
-            obj.VideoTitles = 
+            viewModel.VideoTitles = 
                 new System.Collections.ObjectModel.ObservableCollection<Controls.VideoModelControl>(
-                    obj.VideoTitles.Where<Controls.VideoModelControl>(x => x.IsSelected == false));
+                    viewModel.VideoTitles.Where<Controls.VideoModelControl>(x => x.IsSelected == false));
         }
     }
 }

@@ -8,16 +8,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class StopVideoTitleCommand : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public StopVideoTitleCommand(SwitchingViewModel _obj)
+        public StopVideoTitleCommand(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.IsPlayingVideoTitle;
+            return viewModel.IsPlayingVideoTitle;
         }
 
         public event EventHandler CanExecuteChanged
@@ -28,7 +28,7 @@ namespace ATEM_presentation.ViewModel
 
         public void Execute(object parameter)
         {
-            obj.StopVideoTitle();
+            viewModel.StopVideoTitle();
         }
     }
 }

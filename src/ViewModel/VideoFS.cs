@@ -10,16 +10,16 @@ namespace ATEM_presentation.ViewModel
     /// </summary>
     public class VideoFS : ICommand
     {
-        private SwitchingViewModel obj;
+        private SwitchingViewModel viewModel;
 
-        public VideoFS(SwitchingViewModel _obj)
+        public VideoFS(SwitchingViewModel viewModel)
         {
-            this.obj = _obj;
+            this.viewModel = viewModel;
         }
 
         public bool CanExecute(object parameter)
         {
-            return obj.ButtonsEnabled;
+            return viewModel.ButtonsEnabled;
         }
 
         public event EventHandler CanExecuteChanged
@@ -33,7 +33,7 @@ namespace ATEM_presentation.ViewModel
             // TryParse failure yields 0, so an empty or unparsable parameter switches with a zero
             // transition time.
             int.TryParse((string)parameter, out int t);
-            await obj.Switch(SwitchingViewModel.Modes.VideoFS, new TimeModel(t));
+            await viewModel.Switch(SwitchingViewModel.Modes.VideoFS, new TimeModel(t));
         }
 
     }
