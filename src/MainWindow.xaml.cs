@@ -31,8 +31,7 @@ namespace ATEM_presentation
 
         private void Button_Click(object sender, RoutedEventArgs e)
         {
-            About a = new About();
-            a.ShowDialog();
+            new About().ShowDialog();
         }
     }
 }

@@ -20,8 +20,7 @@ namespace ATEM_presentation.ViewModel
         {
             m_view.Show();
             // The main window is shown first, then the home page is placed in it.
-            HomeViewModel mvm = new HomeViewModel();
-            mvm.NavigateTo();
+            new HomeViewModel().NavigateTo();
         }
 
         public void Navigate(UserControl usc)
@@ -39,7 +38,7 @@ namespace ATEM_presentation.ViewModel
             if (s != null)
                 s.UtilizeState(state);
             else
-                throw new ArgumentException("NextPage is not ISwitchable! " + nextPage.Name.ToString());
+                throw new ArgumentException("NextPage is not ISwitchable! " + nextPage.Name);
         }
     }
 }

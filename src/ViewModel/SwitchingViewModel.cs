@@ -788,8 +788,7 @@ namespace ATEM_presentation.ViewModel
         public void OnSwitcherDisconnected(object sender, EventArgs args)
         {
             // On a lost connection the screen returns home through a new home view model.
-            HomeViewModel vm = new HomeViewModel();
-            vm.NavigateTo();
+            new HomeViewModel().NavigateTo();
         }
         /// <summary>
         /// Raises the switching progress event.
